@@ -32,11 +32,11 @@ namespace BLDC_CTRL2.Common
             if (!File.Exists(inipath))
                 File.Create(inipath).Close();
         }
-        private void IniWriteValue(string Section, string Key, string Value)
+        public void IniWriteValue(string Section, string Key, string Value)
         {
             WritePrivateProfileString(Section, Key, Value, inipath);
         }
-        private string IniReadValue(string Section, string Key)
+        public string IniReadValue(string Section, string Key)
         {
             // The buffer holds 500 characters including the terminator, so longer values come back
             // cut to 499.

@@ -2652,7 +2652,7 @@ namespace BLDC_CTRL2.ViewModels
 
         private void setting_parameters(string outputFile)
         {
-            IniFiles ini = new IniFiles(outputFile);
+            InitializeConfig ini = new InitializeConfig(outputFile);
             ini.IniWriteValue("Summary", "Version", VersionNum);
             ini.IniWriteValue("Summary", "Date", DateTime.Now.ToString());
             ini.IniWriteValue("Summary", "ProgramType", "Fan");
@@ -2813,7 +2813,7 @@ namespace BLDC_CTRL2.ViewModels
 
         private bool getting_parameters(string inputFile)
         {
-            IniFiles ini = new IniFiles(inputFile);
+            InitializeConfig ini = new InitializeConfig(inputFile);
             //获取基本信息
             string stringTmp = ini.IniReadValue("Summary", "ProgramType");
             if (stringTmp != "Fan")
