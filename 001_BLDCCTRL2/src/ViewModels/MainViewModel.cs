@@ -405,7 +405,7 @@ namespace BLDC_CTRL2.ViewModels
         public CommandBase SelectDirectionCommand { get; set; }
         private void SelectDirectionFunction(object obj)
         {
-            if (MotorParas.DirectionIOList.IndexOf(MotorParas.Direction) != 2)
+            if (MotorParas.DirectionList.IndexOf(MotorParas.Direction) != 2)
             {
                 MotorParas.DirectionIO = "";
                 if (PinTable.ContainsKey("Direction"))
