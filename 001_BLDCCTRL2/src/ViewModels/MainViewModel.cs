@@ -1868,7 +1868,7 @@ namespace BLDC_CTRL2.ViewModels
                             else
                             {
                                 likepic += "\tPWM_DUTY_0PERCENT(" + SeriesValues[i].Y + ")";
-                                content.Append(likepic + "};");
+                                content.Append(likepic);
                             }
                         }
                     }

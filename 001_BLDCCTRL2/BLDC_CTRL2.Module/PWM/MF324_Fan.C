@@ -1,0 +1,75 @@
+#include	"Profile.h"
+#include	"FPPA5.h"
+#include	"SensorlessMarco.srt"
+#include	"FAN_Test.c"
+
+uint16_t	SB_RPM_Set;
+bit			OverVoltBit, UnderVoltBit, OCSubDutyBit, OverTempBit;	//保护开关
+
+//输入曲线
+{CurveConfig}
+
+//依输入占空比查曲线，低于第一点则停止
+void	Curve_Lookup (void)
+{
+	byte	i = 1;
+	if (PLSC_Duty < PWM_in_curve[0])
+	{
+		StartBLDCBit = 0;
+		SB_RPM_Set = 0;
+		return;
+	}
+	while (i < CURVELENGTHDEF && PLSC_Duty >= PWM_in_curve[i])	i++;
+	StartBLDCBit = 1;
+	SB_RPM_Set = PWM_out_curve[i - 1];
+}
+
+void	FPPA0 (void)
+{
+	.ADJUST_IC	SYSCLK=IHRC/(16/SYS_FREQ), IHRC=16MHz, VDD=5V;
+	IO_Init();
+	PWM_Init();
+{PrtFlagConfig}
+#if	FAN_TEST_ENABLE == _ENABLE
+	FAN_Test();
+#endif
+	fppen	=	0xFF;		//启动全部FPPA
+
+	while (1)
+	{
+		.wdreset;
+{AdcConfig}
+		if (PLSC_Get_Bit)
+		{
+			PLSC_Get_Bit = 0;
+			Curve_Lookup();
+		}
+		//无输入时休眠，输入引脚唤醒
+		if (!StartBLDCBit && SleepSet)
+		{
+			padier	=	WakeReg;
+			stopsys;
+			padier	=	WorkReg;
+		}
+
+		//输出逐步逼近目标
+		if (SB_rpm < SB_RPM_Set)		SB_rpm++;
+		else if (SB_rpm > SB_RPM_Set)	SB_rpm--;
+		.delay	SYS_FREQ * 1000;		//1ms
+	}
+}
+
+{UartConfig}
+
+//FPPA7：软件FG输出
+void	FPPA7 (void)
+{
+{FgConfig}
+}
+
+void	Interrupt (void)
+{
+	pushaf;
+	intrq	=	0;
+	popaf;
+}
