@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using RestSharp;
 using System;
+using System.Configuration;
 using System.Net;
 using System.Threading.Tasks;
 
@@ -9,7 +10,7 @@ namespace BLDC_CTRL2.Update
     public class HttpRestClient
     {
         protected readonly RestClient client;
-        private readonly string ApiUrl = "http://software.vendor.example/";
+        private readonly string ApiUrl = ConfigurationManager.AppSettings["ApiUrl"];
 
         public HttpRestClient()
         {
