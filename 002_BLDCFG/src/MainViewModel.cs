@@ -1,9 +1,10 @@
-using BLDC_FG.Common;
+using BLDC_CTRL2.Common;
 using BLDC_FG.ComServe;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
 using System;
+using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
@@ -52,9 +53,17 @@ namespace BLDC_FG
             //清空发送数据命令
             ClearSendDatas = new CommandBase();
             ClearSendDatas.DoExecute = new Action<object>(ClearSend);
+            ClearSendDatas.DoCanExecute = new Func<object, bool>((object o) =>
+            {
+                return true;
+            });
             //清空接收数据命令
             ClearReceiveDatas = new CommandBase();
             ClearReceiveDatas.DoExecute = new Action<object>(ClearReceive);
+            ClearReceiveDatas.DoCanExecute = new Func<object, bool>((object o) =>
+            {
+                return true;
+            });
             //发送数据命令
             SendDataCommand = new CommandBase();
             SendDataCommand.DoExecute = new Action<object>(SendDataFunction);
@@ -139,6 +148,7 @@ namespace BLDC_FG
             //定时器每100ms触发一次
             timer.Interval = TimeSpan.FromMilliseconds((double)100);
             timer.Tick += new EventHandler(Timer_Tick);
+            timer.Start();
         }
 
         /// <summary>
@@ -570,8 +580,24 @@ namespace BLDC_FG
         /// </summary>
         public CommandBase SendDataCommand { get; set; }
 
+        /// <summary>
+        /// Sends the hex bytes typed in SendData, separated by spaces, while connected.
+        /// </summary>
         private void SendDataFunction(object parameter)
         {
+            if (ComState != "Disconnect") return;
+
+            string[] hex = (ComModel.SendData ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            byte[] buffer = new byte[hex.Length];
+            for (int i = 0; i < hex.Length; i++)
+            {
+                if (!byte.TryParse(hex[i], NumberStyles.HexNumber, null, out buffer[i]))
+                {
+                    MessageBox.Show("发送数据格式有误！", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    return;
+                }
+            }
+            ComModel.Send(buffer);
         }
 
         /// <summary>

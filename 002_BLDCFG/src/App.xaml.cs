@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace BLDC_FG
+{
+    public partial class App : Application
+    {
+    }
+}
