@@ -4,6 +4,7 @@ using BLDC_CTRL2.ViewModels;
 using log4net;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Windows;
@@ -36,6 +37,7 @@ namespace BLDC_CTRL2.Views
          
             InitializeComponent();
             DataContext = new MainViewModel();
+            ((MainViewModel)DataContext).PropertyChanged += MainViewModel_PropertyChanged;
            
             // The pin list is fetched before drawing because DrawPackage indexes into it from both
             // ends.
@@ -1177,6 +1179,33 @@ namespace BLDC_CTRL2.Views
             ContactUsWindow contactUsWindow = new ContactUsWindow();
             contactUsWindow.ShowDialog();
 
+        }
+
+        /// <summary>
+        /// The view model closes the window by setting IsClose, as after an update was started.
+        /// </summary>
+        private void MainViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "IsClose" && ((MainViewModel)sender).IsClose)
+                Dispatcher.BeginInvoke(new Action(Close));
+        }
+
+        /// <summary>
+        /// A selector whose change runs a command holds that command in its Tag; the chosen item is
+        /// the command's parameter.
+        /// </summary>
+        private void cb_Command_DropDownClosed(object sender, EventArgs e)
+        {
+            ComboBox comboBox = (ComboBox)sender;
+            ((ICommand)comboBox.Tag).Execute(comboBox.SelectedItem);
+        }
+
+        /// <summary>
+        /// A pin selector holds its function's key in its Tag, for SelectPinEnableCommand.
+        /// </summary>
+        private void cb_Pin_DropDownClosed(object sender, EventArgs e)
+        {
+            ((MainViewModel)DataContext).SelectPinEnableCommand.Execute(((ComboBox)sender).Tag);
         }
 
         /// <summary>
