@@ -71,7 +71,7 @@ namespace BLDC_CTRL2.Common
             paras.StartPowerPreventRecoil = false;
             paras.SpdCtrlDelay = "100";
             paras.MotorPoles = "4";
-            paras.MotorCtrlModeList.Add("SENSORLESS");
+            paras.MotorCtrlModeList = new List<string> { "SENSORLESS" };
             paras.MotorCtrlMode = "SENSORLESS";
             paras.LcProtect = false;
             paras.LcThreshold = "100";
