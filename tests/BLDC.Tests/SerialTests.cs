@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Threading;
-using System.Threading.Tasks;
 using Xunit;
 
 namespace BLDC.Tests
@@ -48,7 +47,8 @@ namespace BLDC.Tests
                 var boardPort = new SerialPort(boardEnd, 9600, Parity.None, 8, StopBits.One);
                 boardPort.Open();
                 // The board blocks on its port: a thread of its own keeps the pool free for DataReceived.
-                Task board = Task.Factory.StartNew(() => new Board().Run(boardPort, cts.Token), TaskCreationOptions.LongRunning);
+                var board = new Thread(() => new Board().Run(boardPort, cts.Token));
+                board.Start();
 
                 comModel.Port = pcEnd;
                 Assert.True(comModel.Open());
@@ -78,7 +78,7 @@ namespace BLDC.Tests
                 Assert.Equal(5000, speed);
 
                 cts.Cancel();
-                board.Wait();
+                board.Join();
                 boardPort.Close();
                 Assert.True(comModel.Close());
                 Assert.False(comModel.IsOpen);
