@@ -9,6 +9,12 @@ namespace BLDC_CTRL2.Common
     /// </summary>
     public class MF324BldcHelper
     {
+        /// <summary>
+        /// The pins free for user functions: PA3 to PA6, and PA7 too where an analog input will do.
+        /// </summary>
+        private static readonly string[] IoPins = { "PA3", "PA4", "PA5", "PA6" };
+        private static readonly string[] AdcPins = { "PA3", "PA4", "PA5", "PA6", "PA7" };
+
         public List<string> GetPackages(string chip)
         {
             var packages = new List<string>();
@@ -50,7 +56,7 @@ namespace BLDC_CTRL2.Common
             //转向
             paras.DirectionList.AddRange(new[] { "CW", "CCW", "BIDIRECT" });
             paras.Direction = "CW";
-            paras.DirectionIOList.AddRange(new[] { "PA3", "PA4", "PA5", "PA6" });
+            paras.DirectionIOList.AddRange(IoPins);
             paras.DirectionIO = "";
             paras.DirectionTime = "1";
 
@@ -84,20 +90,20 @@ namespace BLDC_CTRL2.Common
             //电压、电流、温度侦测
             paras.IsVSense = false;
             paras.VSenseIO = "";
-            paras.VSenseIOList.AddRange(new[] { "PA3", "PA4", "PA5", "PA6" });
+            paras.VSenseIOList.AddRange(IoPins);
             paras.WorkVolMax = "13";
             paras.WorkVolMin = "5";
             paras.HighVRes = "100";
             paras.LowVRes = "10";
             paras.IsISense = false;
             paras.ISenseIO = "";
-            paras.ISenseIOList.AddRange(new[] { "PA3", "PA4", "PA5", "PA6", "PA7" });
+            paras.ISenseIOList.AddRange(AdcPins);
             paras.OverCurrent = "2";
             paras.OverCurTime = "10";
             paras.SapIRes = "100";
             paras.IsTSense = false;
             paras.TSenseIO = "";
-            paras.TSenseIOList.AddRange(new[] { "PA3", "PA4", "PA5", "PA6" });
+            paras.TSenseIOList.AddRange(IoPins);
             paras.HighTRes = "10";
             paras.NtcTRes = "10";
             paras.NtcNRes = "3950";
@@ -105,7 +111,7 @@ namespace BLDC_CTRL2.Common
             //用户控制
             paras.UserCtrlModeList.AddRange(new[] { "Key", "PWM", "ADC" });
             paras.UserCtrlMode = "PWM";
-            paras.KeyIOList.AddRange(new[] { "PA3", "PA4", "PA5", "PA6" });
+            paras.KeyIOList.AddRange(IoPins);
             paras.KeyIO = "";
             paras.IsLongKey = false;
             paras.LongKeyTime = "100";
@@ -123,10 +129,10 @@ namespace BLDC_CTRL2.Common
 
             //调试与FG输出
             paras.IsDebug = false;
-            paras.DebugIOList.AddRange(new[] { "PA3", "PA4", "PA5", "PA6" });
+            paras.DebugIOList.AddRange(IoPins);
             paras.DebugIO = "";
             paras.IsFgOut = false;
-            paras.FgOutIOList.AddRange(new[] { "PA3", "PA4", "PA5", "PA6" });
+            paras.FgOutIOList.AddRange(IoPins);
             paras.FgOutIO = "";
             paras.FgPolse = "2";
 
@@ -181,8 +187,8 @@ namespace BLDC_CTRL2.Common
         public List<string> GetCurveIOCtrlArgs(string chip, string package, string mode)
         {
             if (mode == "ADC")
-                return new List<string> { "PA3", "PA4", "PA5", "PA6", "PA7" };
-            return new List<string> { "PA3", "PA4", "PA5", "PA6" };
+                return new List<string>(AdcPins);
+            return new List<string>(IoPins);
         }
     }
 }
