@@ -25,26 +25,10 @@ namespace BLDC.Tests
             paras.GearSpeed = helper.GetKeySpdCtrlArgs("MF324", "SOP16", spdCtrlMode);
             paras.SpdCurvesList = helper.GetCurveSpdCtrlArgs("MF324", "SOP16", spdCtrlMode);
 
-            Assert.Contains(paras.SysFreq, paras.SysFreqList);
-            Assert.Contains(paras.MosCtrl, paras.MosCtrlList);
-            Assert.Contains(paras.PwmHighSideOutput, paras.PwmHighSideOutputList);
-            Assert.Contains(paras.PwmLowSideOutput, paras.PwmLowSideOutputList);
-            Assert.Contains(paras.BemfDetcMode, paras.BemfDetcModeList);
-            Assert.Contains(paras.BemfDetcGlitch, paras.BemfDetcGlitchList);
+            AssertSelectedValuesInTheirLists(paras);
             Assert.Equal(5, paras.DelayComAngleList.Count);
-            Assert.Contains(paras.DelayComAngle, paras.DelayComAngleList);
             Assert.Equal(3, paras.DemagnetizationTimeList.Count);
-            Assert.Contains(paras.DemagnetizationTime, paras.DemagnetizationTimeList);
             Assert.Equal("BIDIRECT", paras.DirectionList[2]);
-            Assert.Contains(paras.Direction, paras.DirectionList);
-            Assert.Contains(paras.SpdCtrlMode, paras.SpdCtrlModeList);
-            Assert.Contains(paras.LcDeGlitch, paras.LcDeGlitchList);
-            Assert.Contains(paras.RefVol, paras.RefVolList);
-            Assert.Contains(paras.UserCtrlMode, paras.UserCtrlModeList);
-            Assert.Contains(paras.Resolution, paras.ResolutionList);
-            Assert.Contains(paras.CurveIOType, paras.IoTypeList);
-            Assert.Contains(paras.CurveNum, paras.CurveNumList);
-            Assert.Contains(paras.GearNum, paras.GearNumList);
             Assert.Equal(paras.GearNum, paras.GearSpeed.Count);
 
             Assert.Contains(paras.DefTable["Direction"], paras.DirectionIOList);
@@ -124,7 +108,7 @@ namespace BLDC.Tests
         }
 
         /// <summary>
-        /// Every value a preset sets lies in the list that offers it.
+        /// After a preset, every selected value still lies in the list that offers it.
         /// </summary>
         [Theory]
         [InlineData("1")]
@@ -134,6 +118,15 @@ namespace BLDC.Tests
         {
             MotorParas paras = helper.GetMotorArgs("MF324", "SOP16");
             new MF324AppHelper().GetAppType(appType, paras);
+            AssertSelectedValuesInTheirLists(paras);
+            Assert.InRange(int.Parse(paras.LcThreshold), 50, 200);
+        }
+
+        /// <summary>
+        /// Each selected value lies in the list that the view offers for it.
+        /// </summary>
+        private static void AssertSelectedValuesInTheirLists(MotorParas paras)
+        {
             Assert.Contains(paras.SysFreq, paras.SysFreqList);
             Assert.Contains(paras.MosCtrl, paras.MosCtrlList);
             Assert.Contains(paras.PwmHighSideOutput, paras.PwmHighSideOutputList);
@@ -141,8 +134,16 @@ namespace BLDC.Tests
             Assert.Contains(paras.BemfDetcMode, paras.BemfDetcModeList);
             Assert.Contains(paras.BemfDetcGlitch, paras.BemfDetcGlitchList);
             Assert.Contains(paras.DelayComAngle, paras.DelayComAngleList);
+            Assert.Contains(paras.DemagnetizationTime, paras.DemagnetizationTimeList);
+            Assert.Contains(paras.Direction, paras.DirectionList);
+            Assert.Contains(paras.SpdCtrlMode, paras.SpdCtrlModeList);
             Assert.Contains(paras.LcDeGlitch, paras.LcDeGlitchList);
-            Assert.InRange(int.Parse(paras.LcThreshold), 50, 200);
+            Assert.Contains(paras.RefVol, paras.RefVolList);
+            Assert.Contains(paras.UserCtrlMode, paras.UserCtrlModeList);
+            Assert.Contains(paras.Resolution, paras.ResolutionList);
+            Assert.Contains(paras.CurveIOType, paras.IoTypeList);
+            Assert.Contains(paras.CurveNum, paras.CurveNumList);
+            Assert.Contains(paras.GearNum, paras.GearNumList);
         }
 
         private static Dictionary<string, object> Values(MotorParas paras)
