@@ -27,8 +27,8 @@ void	ADC_Read (void)
 	adcc	=	0b1000_0000 | (A << 2);
 	AD_Start	=	1;
 	while (!AD_Done)	NULL;
-	ADC_Val	=	adcrh;
-	ADC_Valbash	=	adcrl;
+	ADC_Val$1	=	adcrh;
+	ADC_Val$0	=	adcrl;
 }
 
 //Data = Div_P * A
