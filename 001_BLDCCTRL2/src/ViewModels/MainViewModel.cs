@@ -1177,7 +1177,7 @@ namespace BLDC_CTRL2.ViewModels
                 {
                     content.AppendLine("#define BUTTON_PIN\t" + MotorParas.KeyIO.Insert(2, "."));
                 }
-                else if (MotorParas.UserCtrlMode == "PWM")
+                else if (MotorParas.UserCtrlMode == "PWM" || MotorParas.UserCtrlMode == "ADC")
                 {
                     content.AppendLine("#define PLSC_PIN\t" + MotorParas.CurveIO.Insert(2, "."));
                 }
@@ -1817,7 +1817,7 @@ namespace BLDC_CTRL2.ViewModels
                     ContentTmp = Encoding.UTF8.GetString(data).Replace("{KeyConfig}", content.ToString());
                 }
             }
-            else if (MotorParas.UserCtrlMode == "PWM")
+            else if (MotorParas.UserCtrlMode == "PWM" || MotorParas.UserCtrlMode == "ADC")
             {
                 string InSeries = "";
                 for (int k = 0; k < SeriesValues.Count; k++)
@@ -1898,7 +1898,7 @@ namespace BLDC_CTRL2.ViewModels
                     content.AppendLine("const uint16_t PWM_out_curve[CURVELENGTHDEF]={" + OutSeries + "};");
                 }
 
-                string value = "pack://application:,,,/BLDC_CTRL2.Module;component/PWM/MF324_Fan.C";
+                string value = "pack://application:,,,/BLDC_CTRL2.Module;component/" + MotorParas.UserCtrlMode + "/MF324_Fan.C";
                 byte[] data;
                 using (MemoryStream ms = new MemoryStream())
                 {
@@ -2798,7 +2798,7 @@ namespace BLDC_CTRL2.ViewModels
                     ini.IniWriteValue("Config", "GearSpeed" + (i + 1).ToString(), MotorParas.GearSpeed[i].Speed);
                 }
             }
-            else if (MotorParas.UserCtrlMode == "PWM")
+            else if (MotorParas.UserCtrlMode == "PWM" || MotorParas.UserCtrlMode == "ADC")
             {
                 ini.IniWriteValue("Config", "PWMIO", MotorParas.CurveIO);
                 ini.IniWriteValue("Config", "PWMIOType", MotorParas.CurveIOType);
@@ -3065,8 +3065,9 @@ namespace BLDC_CTRL2.ViewModels
                     MotorParas.GearSpeed[i].Speed = ini.IniReadValue("Config", "GearSpeed" + (i + 1).ToString());
                 }
             }
-            else if (MotorParas.UserCtrlMode == "PWM")
+            else if (MotorParas.UserCtrlMode == "PWM" || MotorParas.UserCtrlMode == "ADC")
             {
+                MotorParas.CurveIOList = mf324BldcHelper.GetCurveIOCtrlArgs(SelectChip, SelectPack, MotorParas.UserCtrlMode);
                 stringTmp = ini.IniReadValue("Config", "PWMIO");
                 if (!string.IsNullOrEmpty(stringTmp))
                     MotorParas.CurveIO = stringTmp;
