@@ -427,6 +427,8 @@ namespace BLDC_CTRL2.ViewModels
             if (!MotorParas.IsDebug)
             {
                 MotorParas.DebugIO = "";
+                if (PinTable.ContainsKey("Debug"))
+                    PinTable.Remove("Debug");
             }
         }
 
@@ -2975,6 +2977,16 @@ namespace BLDC_CTRL2.ViewModels
             else
                 MotorParas.LcProtect = false;
 
+            if (ini.IniReadValue("Config", "IsBrake") == "True")
+            {
+                MotorParas.IsBrake = true;
+                stringTmp = ini.IniReadValue("Config", "BrakeTime");
+                if (!string.IsNullOrEmpty(stringTmp))
+                    MotorParas.BrakeTime = stringTmp;
+            }
+            else
+                MotorParas.IsBrake = false;
+
             stringTmp = ini.IniReadValue("Config", "AdcVref");
             if (!string.IsNullOrEmpty(stringTmp))
                 MotorParas.RefVol = stringTmp;
@@ -3086,6 +3098,17 @@ namespace BLDC_CTRL2.ViewModels
                 }
             }
 
+            //引脚使用列表改为导入后已开启功能的引脚
+            PinTable.Clear();
+            Action<bool, string, string> usePin = (isOn, key, pin) => { if (isOn && !string.IsNullOrEmpty(pin)) PinTable.Add(key, pin); };
+            usePin(MotorParas.DirectionList.IndexOf(MotorParas.Direction) == 2, "Direction", MotorParas.DirectionIO);
+            usePin(MotorParas.IsFgOut, "FG", MotorParas.FgOutIO);
+            usePin(MotorParas.IsVSense, "VSense", MotorParas.VSenseIO);
+            usePin(MotorParas.IsISense, "ISense", MotorParas.ISenseIO);
+            usePin(MotorParas.IsTSense, "TSense", MotorParas.TSenseIO);
+            usePin(MotorParas.UserCtrlMode == "Key", "Key", MotorParas.KeyIO);
+            usePin(MotorParas.UserCtrlMode != "Key", "Curve", MotorParas.CurveIO);
+            usePin(MotorParas.IsDebug, "Debug", MotorParas.DebugIO);
             return true;
         }
 
