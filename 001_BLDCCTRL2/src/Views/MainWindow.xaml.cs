@@ -993,16 +993,24 @@ namespace BLDC_CTRL2.Views
         {
             // The package is read from the drop-down text when it closes, so closing without
             // changing the selection redraws the same package.
-            PinList = mf324PinHelper.GetPins("MF324", this.cb_PackList.Text);
+            DrawPins(this.cb_PackList.Text);
+        }
+
+        /// <summary>
+        /// Draws the pins of a package: from the drop-down, and when the view model's SelectPack changes.
+        /// </summary>
+        private void DrawPins(string package)
+        {
+            PinList = mf324PinHelper.GetPins("MF324", package);
             // Names starting with "QFN" use the four-sided layout. Everything else uses the
             // dual-row layout.
-            if (this.cb_PackList.Text.StartsWith("QFN"))
+            if (package.StartsWith("QFN"))
             {
-                DrawPackageQFN("MF324", this.cb_PackList.Text, PinList);
+                DrawPackageQFN("MF324", package, PinList);
             }
             else
             {
-                DrawPackage("MF324", this.cb_PackList.Text, PinList);
+                DrawPackage("MF324", package, PinList);
             }
 
         }
@@ -1188,6 +1196,8 @@ namespace BLDC_CTRL2.Views
         {
             if (e.PropertyName == "IsClose" && ((MainViewModel)sender).IsClose)
                 Dispatcher.BeginInvoke(new Action(Close));
+            else if (e.PropertyName == "SelectPack")
+                DrawPins(((MainViewModel)sender).SelectPack);
         }
 
         /// <summary>
