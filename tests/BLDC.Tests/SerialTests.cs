@@ -57,7 +57,8 @@ namespace BLDC.Tests
 
                 comModel.IsConnect = false;
                 comModel.Send(Frame(0xAA, 0x55, 0x03, 0x00, 0x01));
-                for (int i = 0; i < 100 && !comModel.IsConnect; i++)
+                // IsConnect is set just before the frame is logged: wait for the log.
+                for (int i = 0; i < 100 && !comModel.DataReceiveInfo.Contains("AA 55 03 00 01"); i++)
                     Thread.Sleep(50);
                 Assert.True(comModel.IsConnect);
                 Assert.Contains("AA 55 03 00 01", comModel.DataReceiveInfo);
