@@ -21,7 +21,8 @@ namespace BLDC_CTRL2.Common
             var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(config);
             var setting = new XmlReaderSettings
             {
-                IgnoreComments = true //忽略文档里面的注释
+                IgnoreComments = true, //忽略文档里面的注释
+                CloseInput = true
             };
             var reader = XmlReader.Create(stream, setting);
             var doc = new XmlDocument();
@@ -78,8 +79,7 @@ namespace BLDC_CTRL2.Common
                     break;
                 }
             }
-            // The settings leave CloseInput false, so closing the reader does not close the
-            // resource stream.
+            // CloseInput is set, so closing the reader also closes the resource stream.
             reader.Close();
         }
     }

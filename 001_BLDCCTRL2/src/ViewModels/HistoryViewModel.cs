@@ -36,6 +36,7 @@ namespace BLDC_CTRL2.ViewModels
             System.IO.Stream rawStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resource_name);
             XmlReaderSettings xmlSettings = new XmlReaderSettings();
             xmlSettings.IgnoreComments = true;  // 주석 무시
+            xmlSettings.CloseInput = true;
             XmlReader xmlReader = XmlReader.Create(rawStream, xmlSettings);
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.Load(xmlReader);
