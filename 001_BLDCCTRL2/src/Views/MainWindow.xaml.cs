@@ -311,7 +311,7 @@ namespace BLDC_CTRL2.Views
             }
 
             // 输入正则，数字或者小数点
-            string str = @"[^\d+\.{0,1}\d+]+";
+            string str = @"[^\d\.]+";
             // The remaining characters are refused when they fall outside the bracketed character
             // class.
             if (System.Text.RegularExpressions.Regex.IsMatch(e.Text, str))
