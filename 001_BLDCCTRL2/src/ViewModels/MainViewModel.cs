@@ -853,6 +853,7 @@ namespace BLDC_CTRL2.ViewModels
                     {
                         ErrorCode = ErrorCode.x0001;
                         Directory.Delete(ProjectFolder, true);
+                        ErrorCode = ErrorCode.x0000;
                     }
                     else
                     {
@@ -1053,9 +1054,9 @@ namespace BLDC_CTRL2.ViewModels
 
                         //读取错误log，确认编译信息
                         string Errpath = AppDomain.CurrentDomain.BaseDirectory + "Temps" + "\\" + ProjectName + ".ERR";
-                        string[] strTxT = File.ReadAllLines(Errpath);
+                        string[] strTxT = File.Exists(Errpath) ? File.ReadAllLines(Errpath) : new string[0];
                         int count = strTxT.GetLength(0);
-                        if (strTxT[count-1] == "Success..")
+                        if (count > 0 && strTxT[count-1] == "Success..")
                             {
                                 string pdkpath = AppDomain.CurrentDomain.BaseDirectory + "Temps" + "\\" + ProjectName + ".PDK";
                                 string iniPath = AppDomain.CurrentDomain.BaseDirectory + "Temps" + "\\" + ProjectName + ".ini";
@@ -1063,13 +1064,13 @@ namespace BLDC_CTRL2.ViewModels
                                 string SaveiniPath;
                                 if (MotorParas.IsDebug)
                                 {
-                                    SaveiniPath = IdeFolder + "\\" + ProjectName + "_" + DateTime.Now.ToString("yyyyMMddhhmmss") + "_debug" + ".ini";
-                                    SavepdkPath = IdeFolder + "\\" + ProjectName + "_" + DateTime.Now.ToString("yyyyMMddhhmmss") + "_debug" + ".PDK";
+                                    SaveiniPath = IdeFolder + "\\" + ProjectName + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + "_debug" + ".ini";
+                                    SavepdkPath = IdeFolder + "\\" + ProjectName + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + "_debug" + ".PDK";
                                 }
                                 else
                                 {
-                                    SaveiniPath = IdeFolder + "\\" + ProjectName + "_" + DateTime.Now.ToString("yyyyMMddhhmmss") + ".ini";
-                                    SavepdkPath = IdeFolder + "\\" + ProjectName + "_" + DateTime.Now.ToString("yyyyMMddhhmmss") + ".PDK";
+                                    SaveiniPath = IdeFolder + "\\" + ProjectName + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".ini";
+                                    SavepdkPath = IdeFolder + "\\" + ProjectName + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".PDK";
                                 }
                                 File.Copy(pdkpath, SavepdkPath, true);//把固件pdk保存到指定文件夹
                                 File.Copy(iniPath, SaveiniPath, true);//把工程ini保存到指定文件夹
@@ -1410,7 +1411,7 @@ namespace BLDC_CTRL2.ViewModels
                 content.AppendLine("#define FAN_RESET_TIME\t\t\t" + (int.Parse(MotorParas.FanResetTime) * 10).ToString() + "\t//0.1");
                 content.AppendLine("//进保护后尝试重启次数");
                 content.AppendLine("#define FAN_RESET_COUNT\t\t\t" + MotorParas.FanResetNum);
-                content.AppendLine("#define FAN_BRAKES_TIME\t\t\t" + (int.Parse(MotorParas.BrakeTime) * 10).ToString() + "\t//0.1");
+                content.AppendLine("#define FAN_BRAKES_TIME\t\t\t" + (MotorParas.IsBrake ? int.Parse(MotorParas.BrakeTime) * 10 : 0).ToString() + "\t//0.1");
 
                 content.AppendLine("//启动时顺逆风检测\t//_ENABLE _DISABLE");
                 if (MotorParas.StartAgainstWind)
@@ -2138,6 +2139,8 @@ namespace BLDC_CTRL2.ViewModels
 
         private void SetWorkRegister()
         {
+            Reg_PADIER = "0b1111_1000";
+            Reg_PBDIER = "0b1111_1111";
             foreach (KeyValuePair<string, string> kv in PinTable)
             {
                 switch (kv.Key)
@@ -2339,7 +2342,7 @@ namespace BLDC_CTRL2.ViewModels
             }
             else
             {
-                if (int.Parse(MotorParas.FanResetNum) >= 255)
+                if (int.Parse(MotorParas.FanResetNum) > 255)
                 {
                     System.Windows.MessageBox.Show("进保护后尝试重启次数范围：0~255！", "提示：", MessageBoxButton.OK, MessageBoxImage.Warning);
                     return false;
@@ -2483,7 +2486,7 @@ namespace BLDC_CTRL2.ViewModels
                 int Adc_Vref = 0;
                 if (MotorParas.RefVolList.IndexOf(MotorParas.RefVol) == 0)
                 {
-                    Adc_Vref = 5000;
+                    Adc_Vref = (int)Math.Round(vddVol * 1000);
                 }
                 else
                 {
@@ -2524,7 +2527,7 @@ namespace BLDC_CTRL2.ViewModels
                 int Adc_Vref = 0;
                 if (MotorParas.RefVolList.IndexOf(MotorParas.RefVol) == 0)
                 {
-                    Adc_Vref = 5000;
+                    Adc_Vref = (int)Math.Round(vddVol * 1000);
                 }
                 else
                 {
