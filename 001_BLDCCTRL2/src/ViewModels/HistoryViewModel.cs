@@ -46,8 +46,8 @@ namespace BLDC_CTRL2.ViewModels
             foreach (XmlElement xmlNode in xmlDoc.SelectSingleNode("Body").ChildNodes)
             {
                 HistoryDto history = new HistoryDto();
-                history.Version = xmlNode.GetAttribute("Version").ToString();
-                history.Date = xmlNode.GetAttribute("Date").ToString();
+                history.Version = xmlNode.GetAttribute("Version");
+                history.Date = xmlNode.GetAttribute("Date");
                 XmlNodeList xmlNodeChild = xmlNode.ChildNodes;
                 // Uses only the first child node's text and drops its first character, then
                 // trailing whitespace; an entry with no child or empty text throws here.

@@ -730,7 +730,7 @@ namespace BLDC_CTRL2.ViewModels
             {
                 for (int i = 0; i < curGearNum- realGearnum; i++)
                 {
-                    MotorParas.GearSpeed.Add(new KeySpd() { Gear = (realGearnum + i + 1).ToString(), Speed = (0).ToString() });
+                    MotorParas.GearSpeed.Add(new KeySpd() { Gear = (realGearnum + i + 1).ToString(), Speed = "0" });
                 }
             }
         }
@@ -738,19 +738,19 @@ namespace BLDC_CTRL2.ViewModels
         public CommandBase SelectCurveCommand { get; set; }
         private void SelectCurveFunction(object obj)
         {
-            int curGearNum = Convert.ToInt32(MotorParas.CurveNum);
-            int realGearnum = SeriesValues.Count;
+            int curCurveNum = Convert.ToInt32(MotorParas.CurveNum);
+            int realCurveNum = SeriesValues.Count;
 
-            if (curGearNum < realGearnum)
+            if (curCurveNum < realCurveNum)
             {
-                for (int i = 0; i < realGearnum - curGearNum; i++)
+                for (int i = 0; i < realCurveNum - curCurveNum; i++)
                 {
                     SeriesValues.RemoveAt(SeriesValues.Count - 1);
                 }
             }
             else
             {
-                for (int i = 0; i < curGearNum- realGearnum; i++)
+                for (int i = 0; i < curCurveNum- realCurveNum; i++)
                 {
                     SeriesValues.Add(new ObservablePoint() { X=0,Y=0 });
                 }
@@ -1839,39 +1839,39 @@ namespace BLDC_CTRL2.ViewModels
                 if (MotorParas.SpdCtrlMode == "OPENLOOP")
                 {
                     content.AppendLine("const uint16_t PWM_out_curve[CURVELENGTHDEF]={");
-                    string likepic = "";
+                    string curveLine = "";
                     for (int i = 0; i < SeriesValues.Count; i++)
                     {
                         if (i % 3 == 0)
                         {
-                            if (likepic != "")
-                                content.AppendLine(likepic);
+                            if (curveLine != "")
+                                content.AppendLine(curveLine);
 
-                            likepic = "";
+                            curveLine = "";
                         }
 
                         if (MotorParas.ResolutionList.IndexOf(MotorParas.Resolution) == 0)
                         {
                             if (i != SeriesValues.Count - 1)
                             {
-                                likepic += "\tPWM_DUTY_0PERCENT(" + SeriesValues[i].Y + "),";
+                                curveLine += "\tPWM_DUTY_0PERCENT(" + SeriesValues[i].Y + "),";
                             }
                             else
                             {
-                                likepic += "\tPWM_DUTY_0PERCENT(" + SeriesValues[i].Y + ")";
-                                content.Append(likepic);
+                                curveLine += "\tPWM_DUTY_0PERCENT(" + SeriesValues[i].Y + ")";
+                                content.Append(curveLine);
                             }
                         }
                         else
                         {
                             if (i != SeriesValues.Count - 1)
                             {
-                                likepic += "\tPWM_DUTY_0PERCENT(" + SeriesValues[i].Y + "),";
+                                curveLine += "\tPWM_DUTY_0PERCENT(" + SeriesValues[i].Y + "),";
                             }
                             else
                             {
-                                likepic += "\tPWM_DUTY_0PERCENT(" + SeriesValues[i].Y + ")";
-                                content.Append(likepic);
+                                curveLine += "\tPWM_DUTY_0PERCENT(" + SeriesValues[i].Y + ")";
+                                content.Append(curveLine);
                             }
                         }
                     }
@@ -1887,14 +1887,14 @@ namespace BLDC_CTRL2.ViewModels
                             if (!SpeedOverCntBit)
                                 OutSeries += SeriesValues[j].Y.ToString() + ",";
                             else
-                                OutSeries += ((int)((int)SeriesValues[j].Y / MultipleSpeed)).ToString() + ",";
+                                OutSeries += ((int)SeriesValues[j].Y / MultipleSpeed).ToString() + ",";
                         }
                         else
                         {
                             if (!SpeedOverCntBit)
                                 OutSeries += SeriesValues[j].Y.ToString();
                             else
-                                OutSeries += ((int)((int)SeriesValues[j].Y / MultipleSpeed)).ToString();
+                                OutSeries += ((int)SeriesValues[j].Y / MultipleSpeed).ToString();
                         }
                     }
                     content.AppendLine("//输入曲线\t最大32767");
@@ -3156,9 +3156,9 @@ namespace BLDC_CTRL2.ViewModels
                         }
 
                         //检测是否触发强制更新阈值
-                        int versionDisplay = int.Parse(Convert.ToString(newVersion).Replace(".", ""));
-                        int versionCoreDisplay = int.Parse(Convert.ToString(vcurrent).Replace(".", ""));
-                        if ((versionDisplay - versionCoreDisplay) > apiResult.Result.VerGap)
+                        int newVersionDigits = int.Parse(Convert.ToString(newVersion).Replace(".", ""));
+                        int currentVersionDigits = int.Parse(Convert.ToString(vcurrent).Replace(".", ""));
+                        if ((newVersionDigits - currentVersionDigits) > apiResult.Result.VerGap)
                         {
                             if (System.Windows.MessageBox.Show("有新版本：" + apiResult.Result.Version + "，" + apiResult.Result.Messages, "提示：", MessageBoxButton.OK, MessageBoxImage.Question) == MessageBoxResult.OK)
                             {
@@ -3337,18 +3337,18 @@ namespace BLDC_CTRL2.ViewModels
         public BLDC_CTRL2.Common.CommandBase GetParametersCommand { get; set; }
         private void GetParametersFunction(object obj)
         {
-            OpenFileDialog folderBrowserDialog1 = new OpenFileDialog()
+            OpenFileDialog openFileDialog = new OpenFileDialog()
             {
                 Multiselect = false,
                 Title = "Please select the folder...",
                 Filter = "stemp file(*.ini)|*.ini",
             };
 
-            if (System.Windows.Forms.DialogResult.OK == folderBrowserDialog1.ShowDialog())
+            if (System.Windows.Forms.DialogResult.OK == openFileDialog.ShowDialog())
             {
                 try
                 {
-                    if (getting_parameters(folderBrowserDialog1.FileName))
+                    if (getting_parameters(openFileDialog.FileName))
                     {
                         AyMessage.Success("导入配置成功！", null, 3);
                     }
