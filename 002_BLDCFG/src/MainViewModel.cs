@@ -39,7 +39,7 @@ namespace BLDC_FG
         private ComPort comPort;
         private ComModel comModel;
         private PlotModel chartModel;
-        private int num;
+        private int receivedFrames;
 
         public MainViewModel()
         {
@@ -146,7 +146,7 @@ namespace BLDC_FG
             InitialPlotView();
 
             //定时器每100ms触发一次
-            timer.Interval = TimeSpan.FromMilliseconds((double)100);
+            timer.Interval = TimeSpan.FromMilliseconds(100);
             timer.Tick += new EventHandler(Timer_Tick);
             timer.Start();
         }
@@ -807,7 +807,7 @@ namespace BLDC_FG
             if (data.Length >= 9)
             {
                 MotorSpeed = Convert.ToInt32(data[8].ToString("X2") + data[7].ToString("X2") + data[6].ToString("X2") + data[5].ToString("X2"), 16);
-                num++;
+                receivedFrames++;
                 DateTime dateTime = DateTime.Now;
 
                 lineSeries.Points.Add(new OxyPlot.DataPoint(DateTimeAxis.ToDouble(dateTime), MotorSpeed));
