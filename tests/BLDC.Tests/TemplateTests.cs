@@ -35,12 +35,12 @@ namespace BLDC.Tests
         }
 
         /// <summary>
-        /// ADC_Read puts the result's high byte in ADC_Val$1 and its low byte in ADC_Val$0.
+        /// ADC_Read puts the result's high byte in ADC_Val$1 and its low byte in ADC_Val$0. ADC mode is
+        /// served PWM's Funcdef.c (see BLDC_CTRL2.Module.csproj).
         /// </summary>
         [Theory]
         [InlineData("KEY")]
         [InlineData("PWM")]
-        [InlineData("ADC")]
         public void AdcReadFillsBothBytesOfAdcVal(string mode)
         {
             string funcdef = Template(mode, "Funcdef.c");
